@@ -80,7 +80,7 @@ namespace WarehouseServerStub
                     body = new JObject { ["path"] = request.Url.AbsolutePath, ["query"] = query }.ToString(Formatting.None);
                 }
             }
-            catch (JsonException e)
+            catch (JsonException)
             {
                 status = 400;
                 body = "";
