@@ -29,7 +29,7 @@ namespace DevExpress.XtraScheduler.Internal {
 			var cellBounds = itemInfo.Bounds;
 			// Without scroll info the offset is 0. Example: with an offset point Y of 30, Top 100
 			// becomes 70.
-			var scroll = -(this.ScrollInfo?.GetOffsetPoint().Y ?? 0);
+			var scroll = this.ScrollInfo?.GetOffsetPoint().Y ?? 0;
 			return Rectangle.FromLTRB(cellBounds.Left,
 				cellBounds.Top - scroll,
 				cellBounds.Right,
