@@ -395,7 +395,6 @@ namespace DevExpress.XtraScheduler.Drawing {
     }
 
     public abstract class SchedulerViewInfoBase : ISupportAppointmentsBase, ISupportCustomAppointmentLayout {
-        AppointmentComparerProvider comparerProvider;
         protected SchedulerViewInfoBase(SchedulerViewBase view) { View = view; }
         public SchedulerViewBase View { get; }
         public PreliminaryLayoutResult PreliminaryLayoutResult { get; private set; } = new PreliminaryLayoutResult();
@@ -410,7 +409,7 @@ namespace DevExpress.XtraScheduler.Drawing {
         public Size CellSize { get; set; } = new Size(100, 60);
         /// <summary>An AppointmentItemComparerProvider over the control's storage.</summary>
         public AppointmentComparerProvider AppointmentComparerProvider =>
-            comparerProvider ?? (comparerProvider = new AppointmentItemComparerProvider(View.Control, View.Control?.DataStorage?.Appointments));
+            new AppointmentItemComparerProvider(View.Control, View.Control?.DataStorage?.Appointments);
         public void RaiseCustomAppointmentSort(CustomAppointmentSortEventArgs e) { View.Control?.RaiseCustomAppointmentSort(e); }
         public SchedulerHitInfo CalcHitInfo(Point p) {
             return new SchedulerHitInfo(p, Buttons.LastOrDefault(b => b.Bounds.Contains(p)));
@@ -600,9 +599,11 @@ namespace DevExpress.XtraScheduler.Native {
         protected virtual IEnumerable<TimeInterval> SnapAppointmentIntervalToViewBasedBounds(TimeInterval interval) {
             return interval.IntersectsWithExcludingBoundsEx(GetViewActualVisibleTime()) ? new[] { interval } : null;
         }
-        /// <summary>The containers whose interval the appointment overlaps and whose resource it carries.</summary>
+        /// <summary>The containers whose interval the appointment (snapped to interval) overlaps and
+        /// whose resource it carries.</summary>
         protected virtual List<AsyncAppointmentsContainer> GetViewBasedIntervalResourcesFromAppointment(Appointment apt, TimeInterval interval, IEnumerable<AsyncAppointmentsContainer> appointmentContainers) {
-            return appointmentContainers.Where(c => c.Interval.IntersectsWithExcludingBoundsEx(interval) && Carries(apt, c.IntervalObject)).ToList();
+            var own = new TimeInterval(apt.Start, apt.End);
+            return appointmentContainers.Where(c => c.Interval.IntersectsWithExcludingBoundsEx(interval) && c.Interval.IntersectsWithExcludingBoundsEx(own) && Carries(apt, c.IntervalObject)).ToList();
         }
         static bool Carries(Appointment apt, IntervalObject ir) {
             Resource resource = (ir as IntervalResource)?.Resource;

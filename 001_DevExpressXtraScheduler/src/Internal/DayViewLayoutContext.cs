@@ -159,7 +159,7 @@ namespace DevExpress.XtraScheduler.Internal {
 			}
 			else {
 				foreach (Appointment apt in apts)
-					if (!view.ShowAllDayArea || !apt.LongerThanADay)
+					if (!IsAllDayAreaAvailable || !apt.LongerThanADay)
 						filteredApts.Add(apt);
 			}
 			return filteredApts;

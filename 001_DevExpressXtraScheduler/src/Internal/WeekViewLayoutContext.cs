@@ -17,7 +17,7 @@ namespace DevExpress.XtraScheduler.Internal {
 					int startIndex = 0;
 					// Returns int.MinValue when the week has no Sunday. This makes endIndex - 1
 					// invalid in the loop below.
-					int endIndex = GetSundayCellIndex(week);
+					int endIndex = GetSundayCellIndex(week) + 1;
 					while (startIndex < week.Cells.Count) {
 						TimeInterval interval = new TimeInterval(week.Cells[startIndex].Interval.Start, week.Cells[endIndex - 1].Interval.End);
 						if (week.ResourceCategory != null)
