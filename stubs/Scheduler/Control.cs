@@ -202,7 +202,6 @@ namespace DevExpress.XtraScheduler {
         public bool ShowTodayButton { get; set; } = true;
         public bool ShowNavigationButtons { get; set; } = true;
         public bool ShowViewSelectorButton { get; set; } = true;
-        public string Caption { get; set; } = "";
         public Size CalcBestSize() { return new Size(Width, Font.Height + 16); }
         public string CalculateAccessibleButtonCaption() { return "Date Navigation Bar"; }
     }
@@ -353,7 +352,5 @@ namespace DevExpress.XtraEditors.ButtonPanel {
 
 namespace DevExpress.XtraScheduler.UI {
     public class SchedulerContextButton : ContextItem { }
-    public class SchedulerCheckContextButton : SchedulerContextButton {
-        public bool Checked { get; set; }
-    }
+    public class SchedulerCheckContextButton : SchedulerContextButton { }
 }

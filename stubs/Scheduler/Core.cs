@@ -110,7 +110,7 @@ namespace DevExpress.XtraScheduler {
     }
 
     public enum AppointmentType { Normal, Pattern, Occurrence, ChangedOccurrence, DeletedOccurrence }
-    public enum AppointmentStatusType { Free, Tentative, Busy, OutOfOffice, WorkingElsewhere, Custom }
+    public enum AppointmentStatusType { Free, Tentative, Busy, OutOfOffice, WorkingElsewhere }
     public enum SchedulerGroupType { None, Date, Resource }
     public enum SchedulerViewType { Day, WorkWeek, Week, Month, Timeline, Agenda, FullWeek, Gantt, Year }
 
@@ -258,7 +258,6 @@ namespace DevExpress.XtraScheduler {
     public interface IResourceCategory { string Caption { get; } }
     public class ResourceCategory : IResourceCategory {
         public string Caption { get; set; }
-        public List<Resource> Resources { get; } = new List<Resource>();
     }
 
     public class SchedulerOptionsBehavior {
@@ -291,7 +290,6 @@ namespace DevExpress.XtraScheduler {
     }
     public class SchedulerDataStorage : IInternalSchedulerStorage {
         public AppointmentDataStorage Appointments { get; } = new AppointmentDataStorage();
-        public ResourceBaseCollection Resources { get; } = new ResourceBaseCollection();
         public int OccurrenceCacheClears { get; private set; }
         public void ClearOccurrenceCache() { OccurrenceCacheClears++; }
         /// <summary>The appointments that overlap interval and pass the filter, sorted by comparer.</summary>
