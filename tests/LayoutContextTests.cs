@@ -65,6 +65,26 @@ public class LayoutContextTests
     }
 
     [Fact]
+    public void S3_month_print_view_leaves_out_the_days_of_other_months()
+    {
+        SchedulerControl Month()
+        {
+            var storage = new SchedulerStorage();
+            storage.Appointments.Add(new AppointmentItem(new DateTime(2025, 5, 28, 9, 0, 0), TimeSpan.FromHours(1), "May"));
+            storage.Appointments.Add(new AppointmentItem(new DateTime(2025, 6, 2, 9, 0, 0), TimeSpan.FromHours(1), "June"));
+            return new SchedulerControl { DataStorage = storage };
+        }
+        string Weeks(MonthView view)
+        {
+            view.VisibleIntervals = new TimeIntervalCollection { new TimeInterval(new DateTime(2025, 5, 26), TimeSpan.FromDays(42)) };
+            view.CalculateLayout();
+            return Layout(view);
+        }
+        Assert.Equal("26-01 (none): May; 02-08 (none): June; 09-15 (none): ; 16-22 (none): ; 23-29 (none): ; 30-06 (none): ", Weeks(new MonthView(Month())));
+        Assert.Equal("01-01 (none): ; 02-08 (none): June; 09-15 (none): ; 16-22 (none): ; 23-29 (none): ; 30-30 (none): ", Weeks(new MonthPrintView(Month())));
+    }
+
+    [Fact]
     public void S3_week_grouped_by_date_splits_after_sunday()
     {
         Assert.Equal("09-15 R1: a long c; 09-15 R2: b d", Layout(View(Control(), c => new WeekView(c), 7, SchedulerGroupType.Date)));

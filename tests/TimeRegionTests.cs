@@ -63,6 +63,15 @@ public class TimeRegionTests
         Assert.False(lunch.CanEdit(Apt(12.25, 12.75, 1)));
         Assert.Null(lunch.CanEdit(Apt(12.25, 12.75, 8)));
         Assert.Null(lunch.CanEdit(Apt(12.25, 12.75, 5)));   // Saturday
+
+        // A recurrence that ends earlier caps its own occurrences, not the checked interval.
+        var untilWednesday = Region(8, 10, true);
+        untilWednesday.Recurrence = new RecurrenceInfo { Type = RecurrenceType.Daily, Start = untilWednesday.Start, Range = RecurrenceRange.EndByDate, End = Monday.AddDays(2) };
+        var thursdayAndDaily = Controller(Region(14, 16, false, 3), untilWednesday);
+        Assert.False(thursdayAndDaily.CanEdit(Apt(9.5, 10 + 48, 2)));
+        var checkedInterval = new TimeInterval(Monday.AddDays(2).AddHours(9.5), Monday.AddDays(4).AddHours(10));
+        Assert.False(thursdayAndDaily.CanEdit(checkedInterval, R1));
+        Assert.Equal(Monday.AddDays(4).AddHours(10), checkedInterval.End);
     }
 
     [Fact]

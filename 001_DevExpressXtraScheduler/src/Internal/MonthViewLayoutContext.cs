@@ -8,14 +8,13 @@ namespace DevExpress.XtraScheduler.Internal {
 			monthView = view;
 		}
 		/// <summary>
-		/// Gathers the interval objects already built by each week of the preliminary layout into
-		/// one list, instead of splitting weeks the way the base class does.
+		/// Builds one interval resource over the cells of each week of the preliminary layout,
+		/// through CreateIntervalResource, instead of splitting weeks the way the base class does.
 		/// </summary>
 		protected override IEnumerable<IntervalObject> GetViewBasedIntervalResources() {
 			List<IntervalObject> intervals = new List<IntervalObject>();
 			foreach (DevExpress.XtraScheduler.Drawing.SingleWeekViewInfo week in ViewInfo.PreliminaryLayoutResult.CellContainers) {
-				foreach (IntervalObject obj in week.IntervalResources)
-					intervals.Add(obj);
+				intervals.Add(CreateIntervalResource(week, 0, week.Cells.Count));
 			}
 			return intervals;
 		}

@@ -196,8 +196,9 @@ namespace DevExpress.XtraScheduler.Internal
 				TimeInterval sequenceInterval = calculator.CalcSequenceInterval(region.Recurrence, duration);
 				if (!interval.IntersectsWith(sequenceInterval))
 					return new List<TimeInterval>();
-				// Capped at the end of the sequence so occurrences are not generated past it.
-				interval.End = DateTimeHelper.Min(interval.End, sequenceInterval.End);
+				// Capped at the end of the sequence so occurrences are not generated past it; a new
+				// interval, so the caller's stays as it was.
+				interval = new TimeInterval(interval.Start, DateTimeHelper.Min(interval.End, sequenceInterval.End));
 				// Exception dates are removed by exact start time, so an exception must match an
 				// occurrence start.
 				return calculator.CalcOccurrences(interval, region.Recurrence, duration)
