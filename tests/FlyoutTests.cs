@@ -51,6 +51,7 @@ public class FlyoutTests : IDisposable
             textHeight = Size.Ceiling(g.MeasureString("Wg", Control.DefaultFont)).Height;
         Assert.Equal(new Size((int)Math.Round(19.384615384615383 * textHeight), 180), shown.Size);
         Assert.Equal(shown.Size, flyouts.FlyoutPanel.Size);
+        Assert.Equal(control.RectangleToScreen(a.Bounds).Right, flyouts.FlyoutPanel.Parent.Left);
     }
 
     [Fact]
@@ -98,8 +99,11 @@ public class FlyoutTests : IDisposable
         flyouts.ShowFlyout(b);
         Assert.Null(flyouts.FlyoutPanel);
         cancel = false;
+        control.RightToLeft = RightToLeft.Yes;
         flyouts.ShowFlyout(b);
         Assert.Same(own, flyouts.FlyoutPanel.Controls[0]);
         Assert.Equal(new Size(120, 50), flyouts.FlyoutPanel.Size);
+        // The beak on the right: the window ends where the appointment starts.
+        Assert.Equal(control.RectangleToScreen(b.Bounds).Left, flyouts.FlyoutPanel.Parent.Left + 120);
     }
 }

@@ -43,6 +43,14 @@ public class InplaceEditorTests : IDisposable
         return editor.Editor is DevExpress.XtraEditors.MemoEdit memo ? memo.MaskBox : (TextBox)editor.Editor;
     }
     static MouseEventArgs Mouse(MouseButtons button, Point p) { return new MouseEventArgs(button, 1, p.X, p.Y, 0); }
+    /// <summary>A left button down and up sent to the control's window, as a real click is.</summary>
+    static void Click(Control target, Point p)
+    {
+        foreach (int message in new[] { 0x201, 0x202 })
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(target, new object[] { Message.Create(target.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), (IntPtr)((p.Y << 16) | p.X)) });
+        Application.DoEvents();
+    }
 
     [Fact]
     public void S2_typed_subject_is_committed_with_Enter()
@@ -104,15 +112,19 @@ public class InplaceEditorTests : IDisposable
 
         Raise(box, "OnMouseUp", Mouse(MouseButtons.Right, new Point(207, 12)));
         Assert.Equal("", events);
-        Raise(box, "OnMouseUp", Mouse(MouseButtons.Left, new Point(207, 12)));
+        Click(box, new Point(207, 12));
         Assert.Equal("rollback ", events);
-        Raise(box, "OnMouseDown", Mouse(MouseButtons.Left, new Point(300, 300)));
+        Click(box, new Point(100, 10));   // the top strip: focus stays in the editor
+        Assert.Equal("rollback ", events);
+        Click(control, new Point(400, 300));
         Assert.Equal("rollback commit ", events);
+        Raise(box, "OnMouseDown", Mouse(MouseButtons.Left, new Point(300, 300)));
+        Assert.Equal("rollback commit commit ", events);
 
         editor.Deactivate();
         Assert.False(box.Visible);
         Raise(box, "OnLostFocus", EventArgs.Empty);
-        Assert.Equal("rollback commit ", events);
+        Assert.Equal("rollback commit commit ", events);
         editor.Dispose();
         Assert.True(box.IsDisposed);
         Assert.Null(editor.Editor);

@@ -53,6 +53,14 @@ public class MoreButtonsTests
         Assert.Equal(new[] { 2, 0, 0, 0, 0, 0, 0 }, week.InvisibleAppointmentCountByCells);
         Assert.Equal(new double[] { 4, -1, -1, -1, -1, -1, -1 }, week.MaxAppointmentPositionByCells);
         Assert.Equal(new Rectangle(0, 1 + 3 * 21, 50, 20), views[3].Bounds);
+
+        // A laid-out month: the second week's cells, and so its appointments, lie in its own band.
+        var month = new MonthView(new SchedulerControl()) { VisibleIntervals = new TimeIntervalCollection { new TimeInterval(Monday, TimeSpan.FromDays(14)) } };
+        month.ViewInfo.CalcPreliminaryLayout();
+        var second = (SingleWeekViewInfo)month.ViewInfo.PreliminaryLayoutResult.CellContainers[1];
+        Assert.All(second.Cells, cell => Assert.True(second.Bounds.Contains(cell.Bounds)));
+        Rectangle band = second.Bounds;
+        Assert.All(Run(((MonthViewInfo)month.ViewInfo).CreateFinalLayoutCalculator(Cache), second), view => Assert.InRange(view.Bounds.Top, band.Top, band.Bottom));
     }
 
     [Fact]
@@ -125,12 +133,10 @@ public class MoreButtonsTests
         Assert.Equal(new[] { 1, 2, 0 }, calculator.CalculateHiddenCounts(container, apts, 0, 60));
     }
 
-    class Scroll : IPerPixelScrollInfo { public Point GetOffsetPoint() => new Point(0, 30); }
-
     [Fact]
     public void S5_visual_bounds_follow_the_scroll_offset()
     {
-        var container = new ScrollViewInfoContainer { ScrollInfo = new Scroll() };
+        var container = new ScrollViewInfoContainer { ScrollInfo = new AllDayAreaScrollContainer(new TimeInterval(Monday, TimeSpan.FromDays(1))) { ScrollPosition = new Point(0, 30) } };
         var item = new BorderObjectViewInfo { Bounds = new Rectangle(5, 100, 10, 20) };
         var other = new BorderObjectViewInfo { Bounds = new Rectangle(5, 100, 10, 20) };
         container.AddRange(new[] { item });

@@ -47,6 +47,16 @@ public class MouseAndResizeTests
         handler.OnMouseDown(At(5, 5));
         handler.OnMouseUp(At(50, 50));
         Assert.Equal(1, button.Clicks);
+
+        // Args that are not WinForms mouse args reach the panels as null: no hover, press or click.
+        var other = new PortableMouseEventArgs(null);
+        handler.OnMouseMove(other);
+        handler.OnMouseDown(At(5, 5));
+        handler.OnMouseUp(other);
+        handler.OnMouseDown(other);
+        Assert.False(button.Hovered || button.Pressed);
+        handler.OnMouseUp(At(5, 5));
+        Assert.Equal(1, button.Clicks);
     }
 
     [Fact]

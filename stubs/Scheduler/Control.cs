@@ -337,12 +337,13 @@ namespace DevExpress.XtraEditors.ButtonPanel {
         public IButtonsPanelHandler Handler => this;
         /// <summary>Every call, in order, for anyone who watches the panel.</summary>
         public List<string> Log { get; } = new List<string>();
-        BaseButton At(Point p) { return Buttons.Find(b => b.Bounds.Contains(p)); }
-        public void OnMouseMove(MouseEventArgs e) { Log.Add("move"); foreach (BaseButton b in Buttons) b.Hovered = b.Bounds.Contains(e.Location); }
-        public void OnMouseDown(MouseEventArgs e) { Log.Add("down"); pressed = At(e.Location); if (pressed != null) pressed.Pressed = true; }
+        /// <summary>The button under the mouse; none where the args are null (not WinForms mouse args).</summary>
+        BaseButton At(MouseEventArgs e) { return e == null ? null : Buttons.Find(b => b.Bounds.Contains(e.Location)); }
+        public void OnMouseMove(MouseEventArgs e) { Log.Add("move"); foreach (BaseButton b in Buttons) b.Hovered = e != null && b.Bounds.Contains(e.Location); }
+        public void OnMouseDown(MouseEventArgs e) { Log.Add("down"); pressed = At(e); if (pressed != null) pressed.Pressed = true; }
         public void OnMouseUp(MouseEventArgs e) {
             Log.Add("up");
-            if (pressed != null && pressed == At(e.Location)) pressed.Clicks++;
+            if (pressed != null && pressed == At(e)) pressed.Clicks++;
             if (pressed != null) pressed.Pressed = false;
             pressed = null;
         }

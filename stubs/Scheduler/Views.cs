@@ -210,9 +210,12 @@ namespace DevExpress.XtraScheduler.Drawing {
         public YearHorizontalMonthViewInfo(TimeInterval interval, Resource resource) : base(interval, resource) { }
         public bool CanShowOutOfScopeDays { get; set; }
     }
-    public class AllDayAreaScrollContainer {
+    public class AllDayAreaScrollContainer : DevExpress.XtraScheduler.Drawing.Internal.IPerPixelScrollInfo {
         public AllDayAreaScrollContainer(TimeInterval interval) { Interval = interval; }
         public TimeInterval Interval { get; }
+        /// <summary>How far the area's content is scrolled; it is the offset that the area reports.</summary>
+        public Point ScrollPosition { get; set; }
+        public Point GetOffsetPoint() { return ScrollPosition; }
         public List<IntervalObject> IntervalResources { get; } = new List<IntervalObject>();
     }
     public class PreliminaryLayoutResult {
@@ -420,14 +423,20 @@ namespace DevExpress.XtraScheduler.Drawing {
             PreliminaryLayoutResult = new PreliminaryLayoutResult();
             int y = 0;
             foreach (SchedulerViewCellContainer container in CreateCellContainers()) {
-                if (container.Bounds.IsEmpty)
-                    container.Bounds = new Rectangle(0, y, CellSize.Width * 7, CellSize.Height);
+                if (container.Bounds.Width == 0)
+                    container.Bounds = new Rectangle(0, y, CellSize.Width * container.Cells.Count, CellSize.Height);
                 y = container.Bounds.Bottom;
                 PreliminaryLayoutResult.CellContainers.Add(container);
             }
             PreliminaryLayoutResult.AllDayAreaScrollContainer = CreateAllDayArea();
         }
         protected abstract IEnumerable<SchedulerViewCellContainer> CreateCellContainers();
+        /// <summary>Puts a new container's top below the containers laid out so far, before its
+        /// cells are added there; the layout gives it the width of its cells.</summary>
+        protected T Below<T>(T container) where T : SchedulerViewCellContainer {
+            container.Bounds = new Rectangle(0, PreliminaryLayoutResult.CellContainers.LastOrDefault()?.Bounds.Bottom ?? 0, 0, CellSize.Height);
+            return container;
+        }
         protected virtual AllDayAreaScrollContainer CreateAllDayArea() { return null; }
         protected static T WithIntervalResource<T>(T container) where T : SchedulerViewCellContainer {
             container.IntervalResources.Add(new IntervalResource(container.Interval, container.Resource));
@@ -469,7 +478,7 @@ namespace DevExpress.XtraScheduler.Drawing {
             for (DateTime start = all.Start; start < all.End; start = start.AddDays(7))
                 foreach (Resource resource in GroupResources) {
                     DateTime end = start.AddDays(7) < all.End ? start.AddDays(7) : all.End;
-                    var week = new SingleWeekViewInfo(new TimeInterval(start, end), resource);
+                    var week = Below(new SingleWeekViewInfo(new TimeInterval(start, end), resource));
                     week.AddCells(TimeSpan.FromDays(1), CellSize.Width, CellSize.Height);
                     yield return WithIntervalResource(week);
                 }
@@ -488,7 +497,7 @@ namespace DevExpress.XtraScheduler.Drawing {
         protected override IEnumerable<SchedulerViewCellContainer> CreateCellContainers() {
             TimeScale scale = ((TimelineView)View).Scale;
             foreach (Resource resource in GroupResources) {
-                var container = new SchedulerViewCellContainer(VisibleIntervals.Interval, resource);
+                var container = Below(new SchedulerViewCellContainer(VisibleIntervals.Interval, resource));
                 container.AddCells(TimeSpan.Zero, CellSize.Width, CellSize.Height, d => scale.Ceil(d.AddTicks(1)));
                 yield return WithIntervalResource(container);
             }
@@ -499,7 +508,7 @@ namespace DevExpress.XtraScheduler.Drawing {
         public AgendaViewInfo(AgendaView view) : base(view) { }
         protected override IEnumerable<SchedulerViewCellContainer> CreateCellContainers() {
             foreach (TimeInterval day in VisibleIntervals) {
-                var container = new SchedulerViewCellContainer(day, ResourceEmpty.Resource);
+                var container = Below(new SchedulerViewCellContainer(day, ResourceEmpty.Resource));
                 container.AddCells(TimeSpan.FromDays(1), CellSize.Width, CellSize.Height);
                 yield return WithIntervalResource(container);
             }
