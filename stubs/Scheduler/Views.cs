@@ -421,11 +421,9 @@ namespace DevExpress.XtraScheduler.Drawing {
             ? View.VisibleResources : (IEnumerable<Resource>)new[] { ResourceEmpty.Resource };
         public void CalcPreliminaryLayout() {
             PreliminaryLayoutResult = new PreliminaryLayoutResult();
-            int y = 0;
             foreach (SchedulerViewCellContainer container in CreateCellContainers()) {
                 if (container.Bounds.Width == 0)
-                    container.Bounds = new Rectangle(0, y, CellSize.Width * container.Cells.Count, CellSize.Height);
-                y = container.Bounds.Bottom;
+                    container.Bounds = new Rectangle(container.Bounds.X, container.Bounds.Y, CellSize.Width * container.Cells.Count, container.Bounds.Height);
                 PreliminaryLayoutResult.CellContainers.Add(container);
             }
             PreliminaryLayoutResult.AllDayAreaScrollContainer = CreateAllDayArea();
@@ -480,7 +478,7 @@ namespace DevExpress.XtraScheduler.Drawing {
                     DateTime end = start.AddDays(7) < all.End ? start.AddDays(7) : all.End;
                     var week = Below(new SingleWeekViewInfo(new TimeInterval(start, end), resource));
                     week.AddCells(TimeSpan.FromDays(1), CellSize.Width, CellSize.Height);
-                    yield return WithIntervalResource(week);
+                    yield return week;
                 }
         }
     }
@@ -510,7 +508,7 @@ namespace DevExpress.XtraScheduler.Drawing {
             foreach (TimeInterval day in VisibleIntervals) {
                 var container = Below(new SchedulerViewCellContainer(day, ResourceEmpty.Resource));
                 container.AddCells(TimeSpan.FromDays(1), CellSize.Width, CellSize.Height);
-                yield return WithIntervalResource(container);
+                yield return container;
             }
         }
     }
