@@ -94,6 +94,9 @@ public class LayoutContextTests
         week.VisibleResources.AddRange(new[] { R1, R2 });
         week.CalculateLayout();
         Assert.Equal("08-08 R1: ; 08-08 R2: ; 09-14 R1: a long c; 09-14 R2: b d", Layout(week));
+        // A range with no Sunday is one part per resource.
+        string noSunday = Layout(View(Control(), c => new WeekView(c), 5, SchedulerGroupType.Date));
+        Assert.Equal(new[] { "09-13 R1", "09-13 R2" }, noSunday.Split(';').Select(part => part.Split(':')[0].Trim()));
     }
 
     [Fact]

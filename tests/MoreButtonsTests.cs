@@ -113,12 +113,13 @@ public class MoreButtonsTests
         container.InvisibleAppointmentCountByCells = new[] { 0, 3 };
         var calculator = new TimelineViewStretchedMoreButtonsCalculator(viewInfo);
         MoreButton button = Assert.Single(calculator.CalculateMoreButtons(container, AppointmentLayoutMode.Absolute));
-        Assert.Equal(new Rectangle(183, 92, 75, 16), button.Bounds);   // padded cell 183..258, bottom 110 - 16 - 1 - 1
-        Assert.Equal(new Rectangle(185, 93, 71, 14), button.ContentBounds);
-        Assert.Equal(new Rectangle(183, 42, 75, 16), calculator.CalculateMoreButtons(container, AppointmentLayoutMode.Relative)[0].Bounds);
+        // Content 16 wide plus padding 4, at the right edge of the padded cell 183..258; bottom 110 - 16 - 1 - 1.
+        Assert.Equal(new Rectangle(238, 92, 20, 16), button.Bounds);
+        Assert.Equal(new Rectangle(240, 93, 16, 14), button.ContentBounds);
+        Assert.Equal(new Rectangle(238, 42, 20, 16), calculator.CalculateMoreButtons(container, AppointmentLayoutMode.Relative)[0].Bounds);
         viewInfo.Painter.AppointmentPainter.IsRightToLeft = true;
         container.Cells[1].RightBorderBounds = new Rectangle(259, 50, 3, 60);
-        Assert.Equal(new Rectangle(185, 92, 73, 16), calculator.CalculateMoreButtons(container, AppointmentLayoutMode.Absolute)[0].Bounds);
+        Assert.Equal(new Rectangle(185, 92, 20, 16), calculator.CalculateMoreButtons(container, AppointmentLayoutMode.Absolute)[0].Bounds);
     }
 
     [Fact]

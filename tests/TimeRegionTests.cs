@@ -137,6 +137,7 @@ public class TimeRegionTests
         TimeRegion weekend = Region(9, 9 + 72, true, 4);
         Assert.Equal("4-6:1", Cells(Calculate(new MonthViewTimeRegionCalculator(week, control.TimeZoneHelper), weekend)));
         Assert.Equal("4-5:1 5-6:1 6-6:1", Cells(Calculate(new MonthViewTimeRegionCalculator(week, control.TimeZoneHelper) { CompressWeekEnd = true }, weekend)));
+        Assert.Equal("4-4:0", Cells(Calculate(new MonthViewTimeRegionCalculator(week, control.TimeZoneHelper) { CompressWeekEnd = true }, Region(9, 17, false, 4))));
 
         var month = (YearHorizontalMonthViewInfo)Container(new DateTime(2026, 2, 23), TimeSpan.FromDays(1), 42, ResourceEmpty.Resource,
             new YearHorizontalMonthViewInfo(new TimeInterval(new DateTime(2026, 2, 23), TimeSpan.FromDays(42)), ResourceEmpty.Resource));

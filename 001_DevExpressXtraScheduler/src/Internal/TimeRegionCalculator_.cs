@@ -221,12 +221,12 @@ namespace DevExpress.XtraScheduler.Internal
 				{
 					DayOfWeek currentDayOfWeek = start.DayOfWeek;
 					// Cuts each piece at Saturday: Monday gives at most 5 days (Mon through Fri),
-					// and Friday, Saturday and Sunday become one-day pieces each. A
-					// Monday-to-next-Wednesday region therefore splits into Mon-Fri, Fri, Sat,
-					// Sun, Mon-Wed.
+					// and Friday, Saturday and Sunday become pieces of at most one day each, never
+					// past the region's end. A Monday-to-next-Wednesday region therefore splits
+					// into Mon-Fri, Fri, Sat, Sun, Mon-Wed.
 					TimeSpan currentDuration = DateTimeHelper.Min(regionOccurence.End - start, TimeSpan.FromDays((int)DayOfWeek.Saturday - (int)currentDayOfWeek));
 					if (start.DayOfWeek == DayOfWeek.Sunday || start.DayOfWeek == DayOfWeek.Saturday || start.DayOfWeek == DayOfWeek.Friday)
-						currentDuration = TimeSpan.FromDays(1);
+						currentDuration = DateTimeHelper.Min(regionOccurence.End - start, TimeSpan.FromDays(1));
 					intervals.Add(new TimeInterval(start, currentDuration));
 					start += currentDuration;
 				}

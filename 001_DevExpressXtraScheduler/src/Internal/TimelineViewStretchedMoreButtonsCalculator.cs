@@ -26,12 +26,13 @@ namespace DevExpress.XtraScheduler.Internal {
 			Size preferredSize = CalculateMoreButtonContentSize(GraphicsCachePool.GetCache(ViewInfo.ScaleDPI, ViewInfo.View?.Control?.DirectXProvider?.DirectXPaint), moreButton, cellBounds);
 			MoreButtonPainter moreButtonPainter = ViewInfo.Painter.MoreButtonPainter;
 			SkinPaddingEdges contentPadding = moreButtonPainter.ContentPadding;
-			int contentWidth = cell.ContentBounds.Width;
+			int contentWidth = preferredSize.Width + contentPadding.Width;
 			int height = ViewInfo.LongMoreButtonHeight;
 			int left = cellBounds.Left;
 			int right = cellBounds.Right;
-			// Left-to-right places the button against the right edge, clamped so it never starts
-			// left of the padded cell. Right-to-left puts it at the left edge.
+			// The button is as wide as its measured content plus padding. Left-to-right places it
+			// against the right edge, clamped so it never starts left of the padded cell.
+			// Right-to-left puts it at the left edge.
 			int x = IsRightToLeft ? Math.Min(right, left) : Math.Max(left, right - contentWidth);
 			int width = Math.Min(contentWidth, right - left);
 			// Placed along the bottom of the cell, one pixel plus the interspacing above the

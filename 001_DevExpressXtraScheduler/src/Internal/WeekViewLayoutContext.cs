@@ -15,9 +15,10 @@ namespace DevExpress.XtraScheduler.Internal {
 			foreach (SingleWeekViewInfo week in ViewInfo.PreliminaryLayoutResult.CellContainers) {
 				if (View.ActualGroupType == SchedulerGroupType.Date && View.VisibleResources.Count > 0) {
 					int startIndex = 0;
-					// Returns int.MinValue when the week has no Sunday. This makes endIndex - 1
-					// invalid in the loop below.
-					int endIndex = GetSundayCellIndex(week) + 1;
+					// The first part ends with the Sunday cell; a week with no Sunday (int.MinValue)
+					// is one part.
+					int sundayIndex = GetSundayCellIndex(week);
+					int endIndex = sundayIndex < 0 ? week.Cells.Count : sundayIndex + 1;
 					while (startIndex < week.Cells.Count) {
 						TimeInterval interval = new TimeInterval(week.Cells[startIndex].Interval.Start, week.Cells[endIndex - 1].Interval.End);
 						if (week.ResourceCategory != null)

@@ -218,10 +218,12 @@ namespace DevExpress.XtraScheduler.Native {
                 LookAndFeel.StyleChanged -= new EventHandler(StyleChanged);
         }
         /// <summary>
-        /// Drops the cached skin element so the next paint picks it up from the new skin.
+        /// Drops the cached skin element and selection appearance so the next paint picks them
+        /// up from the new skin.
         /// </summary>
         protected void StyleChanged(object sender, EventArgs e) {
             this.closeButtonSkinElement = null;
+            this.selectionAppearance = null;
         }
 
         /// <summary>
