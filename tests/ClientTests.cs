@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using AlvaTro;
 using AlvaTro.Packet;
 using WarehouseServerStub;
@@ -58,6 +61,43 @@ public class ClientTests : IClassFixture<ServerFixture>
         Assert.StartsWith("-66", HttpClient.Post(""));
         // A reply with an error status still carries its body, which Post returns.
         Assert.Contains("unknown path", HttpClient.Post(url.Replace("/api", "/nowhere"), "{}"));
+    }
+
+    [Fact]
+    public void C1_Post_reads_chunked_gzip_replies_and_releases_each_connection()
+    {
+        // A server that sends every reply chunked (no Content-Length): /gzip a gzip body, any
+        // other path a 500 with an empty body.
+        string prefix = "http://127.0.0.1:" + ServerFixture.FreePort() + "/";
+        using (var listener = new HttpListener())
+        {
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (Exception) { return; }
+                    context.Response.SendChunked = true;
+                    if (context.Request.Url.AbsolutePath == "/gzip")
+                    {
+                        context.Response.AddHeader("Content-Encoding", "gzip");
+                        byte[] body = Encoding.UTF8.GetBytes("{\"result\":\"0\"}");
+                        using (var gzip = new GZipStream(context.Response.OutputStream, CompressionMode.Compress, true))
+                            gzip.Write(body, 0, body.Length);
+                    }
+                    else
+                        context.Response.StatusCode = 500;
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            // Three replies in a row: each gives its connection back, or the per-host limit
+            // holds up the third.
+            var posts = Task.Run(() => { for (int i = 0; i < 3; i++) Assert.Equal("{\"result\":\"0\"}", HttpClient.Post(prefix + "gzip", "{}")); });
+            Assert.True(posts.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal("-66", HttpClient.Post(prefix + "empty", "{}"));
+        }
     }
 
     [Fact]

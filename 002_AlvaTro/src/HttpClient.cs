@@ -24,17 +24,20 @@ namespace AlvaTro
             try
             {
                 HttpWebResponse webResponse = CreatePostHttpResponse(url, parameters, Encoding.UTF8);
-                // ContentLength is -1 when the header is absent, so such replies return the bare
-                // "-66", as do empty bodies and a null response.
-                if (webResponse != null && webResponse.ContentLength > 0)
+                // ContentLength is -1 when the header is absent (a chunked reply), so such replies
+                // are read too; empty bodies and a null response return the bare "-66". The
+                // response is closed either way, so its connection goes back to the pool.
+                if (webResponse != null && webResponse.ContentLength != 0)
                 {
                     using (Stream stream = webResponse.GetResponseStream())
                     using (StreamReader reader = new StreamReader(stream, Encoding.GetEncoding("utf-8")))
                     {
                         string responseData = reader.ReadToEnd();
-                        return responseData;
+                        if (responseData.Length > 0)
+                            return responseData;
                     }
                 }
+                webResponse?.Close();
                 return "-66";
 
             }
@@ -65,6 +68,7 @@ namespace AlvaTro
             request.ContentType = "application/json";
             request.Headers.Add("Accept-Language", "zh-CN");
             request.Headers.Add("Accept-Encoding", "gzip, deflate");
+            request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             request.Accept = "*/*";
             // 300000 ms is five minutes.
             request.Timeout = 300000;
